@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class DontDestroyOnLoad : MonoBehaviour {
+
+	private void Start() {
+		DontDestroyOnLoad(this.gameObject);
+	}
+
+}
