@@ -28,6 +28,7 @@ public class GameController : MonoBehaviour {
 		audio = FindObjectOfType<GameAudio>() as GameAudio;
 
 		startingCandles = new int[candlesToPutOut];
+		System.Array.Fill(startingCandles, -1);	//	None chosen yet: 0 is a candle too.
 		DoStartingCandles();
 
 		//	If all candles ended up lit or all unlit, do another round of starting candles.
