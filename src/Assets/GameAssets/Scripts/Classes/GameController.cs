@@ -23,9 +23,9 @@ public class GameController : MonoBehaviour {
 	public GameObject brightLight;
 
 	private void Start() {
-		candles = FindObjectsOfType<Candle>() as Candle[];
-		camera = FindObjectOfType<Camera>() as Camera;
-		audio = FindObjectOfType<GameAudio>() as GameAudio;
+		candles = FindObjectsOfType<Candle>();
+		camera = FindObjectOfType<Camera>();
+		audio = FindObjectOfType<GameAudio>();
 
 		startingCandles = new int[candlesToPutOut];
 		System.Array.Fill(startingCandles, -1);	//	None chosen yet: 0 is a candle too.
