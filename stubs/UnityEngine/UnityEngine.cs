@@ -35,7 +35,6 @@ public class GameObject : Object {
 	internal readonly List<Component> components = new();
 	internal bool kept;
 	public Transform transform { get; }
-	public GameObject gameObject => this;
 	public bool activeSelf = true;
 
 	public GameObject() {

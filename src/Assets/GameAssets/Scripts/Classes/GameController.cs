@@ -185,9 +185,9 @@ public class GameController : MonoBehaviour {
 
 		Vector3 endPosition = pentagrandma.transform.position;
 		pentagrandma.transform.Translate(Vector3.down * 1.0f);
-		pentagrandma.gameObject.SetActive(true);
+		pentagrandma.SetActive(true);
 
-		Transform pLight = pentagrandma.transform.GetChild(0).transform;
+		Transform pLight = pentagrandma.transform.GetChild(0);
 
 		while (true) {
 			pLight.Translate(-transform.forward * Time.deltaTime * 2.0f);
