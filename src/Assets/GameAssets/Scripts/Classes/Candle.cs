@@ -9,7 +9,7 @@ public class Candle : MonoBehaviour {
 	private LineRenderer[] lines;
 	public Material lineMaterial;
 
-	private float startCandle;
+	private float startValue;
 
 	void Awake() {
 		candleLight = GetComponentInChildren<Light>();
@@ -31,12 +31,12 @@ public class Candle : MonoBehaviour {
 
 	void Start () {
 
-		startCandle = Random.Range(0f, 256f);
+		startValue = Random.Range(0f, 256f);
 	}
 	
 	void Update () {
 
-		float noiseLevel = Mathf.PerlinNoise(startCandle, Time.time * 2);
+		float noiseLevel = Mathf.PerlinNoise(startValue, Time.time * 2);
 		candleLight.intensity = Mathf.Lerp(1.0f, 2f, noiseLevel);
 
 	}
